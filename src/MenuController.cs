@@ -354,9 +354,9 @@ public class MenuController : MonoBehaviour
             // Buys the first currency pack. If BuyItem throws, the exception is only logged and
             // purchaseState_ stays unchanged, because the assignment comes after the call.
             Soomla.StoreInventory.BuyItem(Soomla.Example.ExampleLocalStoreInfo.VirtualCurrencyPacks[0].ItemId);
-            // Only Buy moves to Purchasing, so repeated taps while a purchase is pending leave the
+            // Only None moves to Purchasing, so repeated taps while a purchase is pending leave the
             // state alone.
-            if (controllers_.creditsController_.purchaseState_ == CreditsController.PurchaseState.Buy)
+            if (controllers_.creditsController_.purchaseState_ == CreditsController.PurchaseState.None)
             {
                 controllers_.creditsController_.purchaseState_ = CreditsController.PurchaseState.Purchasing;
             }
