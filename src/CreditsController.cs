@@ -76,6 +76,7 @@ public class CreditsController : MonoBehaviour
         int frCount = LoadXmlAndAddWords ( "dataNormal_updated" ) + LoadXmlAndAddWords ( "dataDifficult_updated" );
         extraWords_ = frCount - enCount;
         TextMesh incentiveText1 = incentiveText1_.GetComponent<TextMesh> ();
+        incentiveText1.text = "Now with " + extraWords_ + " extra words!";
     }
 
     private int LoadXmlAndAddWords ( string fileName )
