@@ -140,9 +140,7 @@ public class GameController : MonoBehaviour {
         int n = dataList_.Count;
         while ( n > 1 )
         {
-            // k ranges over the whole list rather than 0..n, so the swap order is not a uniform
-            // shuffle.
-            int k = Random.Range ( 0, dataList_.Count );
+            int k = Random.Range ( 0, n );
             n--;
             DataGroup changeValue = dataList_[ k ];
             dataList_[ k ] = dataList_[ n ];
