@@ -56,13 +56,12 @@ namespace UnityEngine
         public static Quaternion identity = new Quaternion();
     }
 
+    /// <summary>Nothing is rendered, so a matrix holds nothing.</summary>
     public struct Matrix4x4
     {
-        public Vector3 translation, scale;
-
         public static Matrix4x4 TRS(Vector3 position, Quaternion rotation, Vector3 scale)
         {
-            return new Matrix4x4 { translation = position, scale = scale };
+            return new Matrix4x4();
         }
     }
 
