@@ -22,7 +22,6 @@ namespace UnityEngine
             T component = new T();
             component.gameObject = this;
             components_.Add(component);
-            component.Added();
             return component;
         }
 
@@ -56,10 +55,6 @@ namespace UnityEngine
         {
             return gameObject.GetComponent<T>();
         }
-
-        internal virtual void Added()
-        {
-        }
     }
 
     public class MonoBehaviour : Component
@@ -75,7 +70,7 @@ namespace UnityEngine
     {
         public Vector3 size = new Vector3(1, 1, 1);
 
-        internal override void Added()
+        public BoxCollider()
         {
             Physics.colliders.Add(this);
         }

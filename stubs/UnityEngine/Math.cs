@@ -39,9 +39,10 @@ namespace UnityEngine
                 return a * (1 - t) + b * t;
             Vector3 dirA = a * (1 / lengthA), dirB = b * (1 / lengthB);
             double angle = Math.Acos(Math.Clamp(dirA.x * dirB.x + dirA.y * dirB.y + dirA.z * dirB.z, -1f, 1f));
-            if (Math.Sin(angle) < 1e-6)
+            double sin = Math.Sin(angle);
+            if (sin < 1e-6)
                 return a * (1 - t) + b * t;
-            Vector3 dir = dirA * (float)(Math.Sin((1 - t) * angle) / Math.Sin(angle)) + dirB * (float)(Math.Sin(t * angle) / Math.Sin(angle));
+            Vector3 dir = dirA * (float)(Math.Sin((1 - t) * angle) / sin) + dirB * (float)(Math.Sin(t * angle) / sin);
             return dir * length;
         }
 
