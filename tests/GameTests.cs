@@ -117,6 +117,29 @@ public class GameTests : IDisposable
     }
 
     [Fact]
+    public void Round_ShowsTheWordsInAnEvenOrder()
+    {
+        // Word p of a round comes from the list's first p words by chance alone: 6643 times in
+        // 1000 rounds of 30 words (sd 66); a swap drawn from the whole list gives about 7830.
+        StartRound(KeyCode.F1);
+        string text = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "dataEasy_updated.xml"));
+        List<string> list = System.Text.RegularExpressions.Regex.Matches(text, "itype=\"([^\"]*)\"").Select(match => match.Groups[1].Value).ToList();
+        int early = 0;
+        for (int round = 0; round < 1000; round++)
+        {
+            scene_.game.StartGame();
+            for (int p = 1; p <= 30; p++)
+            {
+                scene_.Key(KeyCode.Space);
+                if (list.IndexOf(scene_.game.guessWordGui_.text) < p)
+                    early++;
+            }
+            Printed();
+        }
+        Assert.InRange(early, 6300, 7000);
+    }
+
+    [Fact]
     public void Scoring_ShowsTheRoundsWordsAndReplays()
     {
         StartRound(KeyCode.F2);
