@@ -44,9 +44,15 @@ public class GameTests : IDisposable
         Assert.Equal(MainController.GameState.Playing, scene_.main.gameState_);
     }
 
+    /// <summary>The text of a shipped word list.</summary>
+    static string ListText(string file)
+    {
+        return File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", file + ".xml"));
+    }
+
     static bool InList(string file, string word)
     {
-        return File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", file + ".xml")).Contains("itype=\"" + word + "\"");
+        return ListText(file).Contains("itype=\"" + word + "\"");
     }
 
     [Fact]
@@ -122,8 +128,7 @@ public class GameTests : IDisposable
         // Word p of a round comes from the list's first p words by chance alone: 6643 times in
         // 1000 rounds of 30 words (sd 66); a swap drawn from the whole list gives about 7830.
         StartRound(KeyCode.F1);
-        string text = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "dataEasy_updated.xml"));
-        List<string> list = System.Text.RegularExpressions.Regex.Matches(text, "itype=\"([^\"]*)\"").Select(match => match.Groups[1].Value).ToList();
+        List<string> list = System.Text.RegularExpressions.Regex.Matches(ListText("dataEasy_updated"), "itype=\"([^\"]*)\"").Select(match => match.Groups[1].Value).ToList();
         int early = 0;
         for (int round = 0; round < 1000; round++)
         {
