@@ -72,9 +72,9 @@ public class CreditsController : MonoBehaviour
 
         // Counts entries in the base and updated lists; the difference is the number of words the
         // updated files add.
-        int enCount = LoadXmlAndAddWords ( "dataNormal" ) + LoadXmlAndAddWords ( "dataDifficult" );
-        int frCount = LoadXmlAndAddWords ( "dataNormal_updated" ) + LoadXmlAndAddWords ( "dataDifficult_updated" );
-        extraWords_ = frCount - enCount;
+        int baseCount = LoadXmlAndAddWords ( "dataNormal" ) + LoadXmlAndAddWords ( "dataDifficult" );
+        int updatedCount = LoadXmlAndAddWords ( "dataNormal_updated" ) + LoadXmlAndAddWords ( "dataDifficult_updated" );
+        extraWords_ = updatedCount - baseCount;
         TextMesh incentiveText1 = incentiveText1_.GetComponent<TextMesh> ();
         incentiveText1.text = "Now with " + extraWords_ + " extra words!";
     }
