@@ -144,11 +144,11 @@ public class MenuController : MonoBehaviour
         // Only touches in the Began phase count, so a held finger presses a button once.
         // gameState_ is re-read for each touch, so two touches starting in the same frame can
         // chain two transitions.
-        foreach(Touch releasedTouch in Input.touches)
+        foreach(Touch touch in Input.touches)
         {
-            if(releasedTouch.phase == TouchPhase.Began)
+            if(touch.phase == TouchPhase.Began)
             {
-                Ray wMouseRay = Camera.main.ScreenPointToRay(releasedTouch.position);
+                Ray wMouseRay = Camera.main.ScreenPointToRay(touch.position);
                 RaycastHit wHitInfo;
             
                 // The first collider hit is compared by reference against the buttons of the
